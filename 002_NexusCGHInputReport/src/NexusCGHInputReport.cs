@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using Ralnedex.GenomeStudio.Reports;
+using Ralnedex.BeadStudio.Reports;
 
 namespace NexusCGHInputReport
 {
@@ -266,7 +266,7 @@ namespace NexusCGHInputReport
                 IFullDataTable fullDataTable
                     = reportData.GetFullDataTableInformation();
 
-                IGenomeStudioTable metrics = reportData.GetTableInformation();
+                IBeadStudioTable metrics = reportData.GetTableInformation();
                 string table = "Full Data Table";
 
                 int logRRatioIndex = metrics.SubColIndex(table, "Log R Ratio");
@@ -521,7 +521,7 @@ namespace NexusCGHInputReport
             string manifest = "";
             try
             {
-                IGenomeStudioTable tableInfo = reportData.GetTableInformation();
+                IBeadStudioTable tableInfo = reportData.GetTableInformation();
                 string table = "SNP Table";
                 int columnIndex = tableInfo.SubColIndex(table, "Manifest");
                 string superColumnName = tableInfo.SuperColumnNames(table)[0];
