@@ -28,13 +28,13 @@ namespace ReportHost
             this.filename = filename;
 
             string[][] sheet = ReadRows(sampleSheet);
-            string[] sampleIds = Values(sheet, Column(sheet, "Sample ID", sampleSheet), s => s);
-            samples = sampleIds.Select(id => new SampleReportData { SampleID = id }).ToArray();
             Array[,] sheetCells = new Array[1, sheet[0].Length];
             for (int column = 0; column < sheet[0].Length; column++)
             {
                 sheetCells[0, column] = Values(sheet, column, s => s);
             }
+            string[] sampleIds = (string[])sheetCells[0, Column(sheet, "Sample ID", sampleSheet)];
+            samples = sampleIds.Select(id => new SampleReportData { SampleID = id }).ToArray();
             sampleTable = new Table(new[] { "Sample" }, sheet[0], sheetCells);
 
             string[][] data = ReadRows(dataFile);

@@ -34,29 +34,29 @@ namespace ReportHost
             return cells[superCol, subCol];
         }
 
-        private Array Column(string superColumnName, string subColumnName)
+        private Array Column(int superCol, string subColumnName)
         {
             int subCol = SubColIndex(subColumnName);
             if (subCol == -1)
             {
                 throw new ArgumentException("No column \"" + subColumnName + "\" in this table");
             }
-            return Column(SuperColumnIndex(superColumnName), subCol);
+            return Column(superCol, subCol);
         }
 
         public Object GetSampleData(int sampleIndex, string columnName)
         {
-            return Column(superColumns[0], columnName).GetValue(sampleIndex);
+            return Column(0, columnName).GetValue(sampleIndex);
         }
 
         public Object GetSampleData(int sampleIndex, string columnName, string subColumnName)
         {
-            return Column(columnName, subColumnName).GetValue(sampleIndex);
+            return Column(SuperColumnIndex(columnName), subColumnName).GetValue(sampleIndex);
         }
 
         public Object GetFullDataTableData(int snpIndex, int sampleIndex, string subColumnName)
         {
-            return Column(superColumns[sampleIndex], subColumnName).GetValue(snpIndex);
+            return Column(sampleIndex, subColumnName).GetValue(snpIndex);
         }
 
         public Object GetFullDataTableData(int snpIndex, string columnName) { throw new NotSupportedException(); }
