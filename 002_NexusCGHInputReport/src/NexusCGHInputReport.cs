@@ -23,9 +23,8 @@ namespace NexusCGHInputReport
         //---
         public NexusCGHInputReport()
         {
-            // Holds one file path per sample, indexed by sample index. Entries are only ever
-            // appended, so a second GenerateReport call on the same instance adds further paths
-            // after the first run's, while the descriptor keeps reading indices from zero.
+            // Holds one file path per sample, indexed by sample index. GenerateNexusInputFiles
+            // empties it first, so it lists only the current run's files.
             nexusInputFiles = new ArrayList();
         }
 
@@ -156,7 +155,10 @@ namespace NexusCGHInputReport
                 info.Arguments = args;
 
                 log("--Perform Nexus launch...");
-                Process.Start(info);
+                using (Process.Start(info))
+                {
+                    // The program runs on; only this process's handle is released.
+                }
             }
             else if (properties.LaunchNexus && File.Exists(properties.NexusExePath) == false)
             {
@@ -242,6 +244,7 @@ namespace NexusCGHInputReport
             // Sample index i produces "<report path without
             // extension><FinalReportFileSuffix>_<i>_<Sentrix ID>.txt". For example
             // "D:\p\Run1.csv", sample 0 and ID "123" give "D:\p\Run1_nexus_input_0_123.txt".
+            nexusInputFiles.Clear();
             for (int sampleIndex = 0; sampleIndex < reportData.NumberOfSamples; sampleIndex++)
             {
                 float[] bAlleleFreq = null;
@@ -298,7 +301,7 @@ namespace NexusCGHInputReport
                     string header = "[Header]\n";
                     header += "BSGT Version" + '\t' + "Unknown" + '\n';
                     header += "Processing Date" + '\t'
-                        + DateTime.Today.ToString("MM-dd-yyyy m:s AM") + '\n';
+                        + DateTime.Today.ToString("MM-dd-yyyy h:mm tt") + '\n';
                     header += "Content" + '\t' + getManifestName() + '\n';
                     header += "Num SNPs" + '\t' + reportData.NumberOfSNPs + '\n';
                     header += "Total SNPs" + '\t' + reportData.NumberOfSNPs + '\n';
@@ -366,7 +369,7 @@ namespace NexusCGHInputReport
                 string sampleHeader = "[Header]\n";
                 sampleHeader += "BSGT Version" + '\t' + "Unknown" + '\n';
                 sampleHeader += "Processing Date" + '\t'
-                    + DateTime.Today.ToString("MM-dd-yyyy m:s AM") + '\n';
+                    + DateTime.Today.ToString("MM-dd-yyyy h:mm tt") + '\n';
                 sampleHeader += "Content" + '\t' + getManifestName() + '\n';
                 sampleHeader += "Num SNPs" + '\t' + reportData.NumberOfSNPs + '\n';
                 sampleHeader += "Total SNPs" + '\t' + reportData.NumberOfSNPs + '\n';
@@ -554,8 +557,8 @@ namespace NexusCGHInputReport
         {
             string[] splitter = { "," };
 
-            // Empty entries are kept, so "A,,B" or a trailing comma produce an empty factor name.
-            // Surrounding spaces, as in the default " Gender,Genotype", are trimmed.
+            // Surrounding spaces, as in the default " Gender,Genotype", are trimmed, and names left
+            // empty, as from "A,,B" or a trailing comma, are dropped.
             string[] temp = factorString.Split(splitter, StringSplitOptions.None);
 
             for (int index = 0; index < temp.Length; index++)
@@ -563,19 +566,17 @@ namespace NexusCGHInputReport
                 temp[index] = temp[index].Trim();
             }
 
-            return temp;
+            return Array.FindAll(temp, factor => factor.Length > 0);
         }
 
         /// <summary>
-        /// Uses FinalReportFileSuffix, not NexusDescriptorFileSuffix. With the defaults, "Run1.csv"
-        /// gives "Run1_nexus_input.txt", the same prefix as the per-sample files, which add
-        /// "_&lt;index&gt;_&lt;id&gt;".
+        /// With the defaults, "Run1.csv" gives "Run1_nexus_descriptor.txt".
         /// </summary>
         private string GetNexusDescripterFilePath()
         {
             int startIndex = reportData.Filename.LastIndexOf(".");
             return reportData.Filename.Substring(0, startIndex)
-                + properties.FinalReportFileSuffix + ".txt";
+                + properties.NexusDescriptorFileSuffix + ".txt";
         }
 
         private string GetReportName()

@@ -77,7 +77,7 @@ namespace NexusCGHInputReport
             {
                 nexusDescriptorFileSuffix = appSettings["NexusDescriptorFileSuffix"].Value;
             }
-            // This suffix names both the per-sample data files and the sample descriptor file.
+            // This suffix names the per-sample data files.
             if (!String.IsNullOrEmpty(appSettings["FinalReportFileSuffix"].Value))
             {
                 finalReportFileSuffix = appSettings["FinalReportFileSuffix"].Value;
@@ -150,8 +150,8 @@ namespace NexusCGHInputReport
         }
 
         /// <summary>
-        /// Despite its description, this value is the suffix of the per-sample data files and of
-        /// the descriptor file, not of the summary.
+        /// Despite its description, this value is the suffix of the per-sample data files, not of
+        /// the summary.
         /// </summary>
         [Category("Report Settings")]
         [Description("The name for the summary report suffix.")]

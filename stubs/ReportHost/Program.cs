@@ -18,7 +18,7 @@ namespace ReportHost
             if (args.Length < 3)
             {
                 Console.Error.WriteLine(
-                    "Usage: ReportHost.exe REPORT_FILE SAMPLE_SHEET DATA_FILE [MANIFEST] [Property=Value ...]");
+                    "Usage: ReportHost.exe REPORT_FILE[" + Path.PathSeparator + "REPORT_FILE...] SAMPLE_SHEET DATA_FILE [MANIFEST] [Property=Value ...]");
                 return 2;
             }
 
@@ -40,7 +40,12 @@ namespace ReportHost
                 SetProperty(plugin.ReportProperties, args[i]);
             }
 
-            plugin.GenerateReport(new Project(Path.GetFullPath(args[0]), args[1], args[2], manifest));
+            // Several report files run one after another on the same plug-in, as repeated exports
+            // in one session of the host do.
+            foreach (string reportFile in args[0].Split(Path.PathSeparator))
+            {
+                plugin.GenerateReport(new Project(Path.GetFullPath(reportFile), args[1], args[2], manifest));
+            }
             return 0;
         }
 
