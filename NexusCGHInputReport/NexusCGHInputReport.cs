@@ -104,7 +104,7 @@ namespace NexusCGHInputReport
             log("Starting Nexus Plugin Report...");
 
             // Stored before anything else because getManifestName, GetArrayId,
-            // GetNexusDescripterFilePath and GetReportName all read this field instead of taking a
+            // GetNexusDescriptorFilePath and GetReportName all read this field instead of taking a
             // parameter.
             this.reportData = reportData;
 
@@ -112,13 +112,13 @@ namespace NexusCGHInputReport
             GenerateCoverPage(reportData);
 
             log("Generating Nexus data files...");
-            // Must run before the descriptor step: GenerateSampleDesciptorFile reads
+            // Must run before the descriptor step: GenerateSampleDescriptorFile reads
             // nexusInputFiles by sample index and fails if this list has fewer entries than there
             // are samples.
             GenerateNexusInputFiles(reportData);
 
             log("Generating sample descriptor file...");
-            GenerateSampleDesciptorFile(reportData);
+            GenerateSampleDescriptorFile(reportData);
 
             if (properties.CreateProbeFile)
             {
@@ -149,7 +149,7 @@ namespace NexusCGHInputReport
                 string args = "--newproject=\""
                     + properties.NexusProjectDirectory + "\\" + GetReportName()  + properties.NexusProjectNameSuffix
                     + "\" --organism=\"" + properties.NexusProjectOrganism + "\" --build=\""
-                    + properties.NexusProjectBuild + "\" --samples=\"" + GetNexusDescripterFilePath() + "\"";
+                    + properties.NexusProjectBuild + "\" --samples=\"" + GetNexusDescriptorFilePath() + "\"";
 
                 log("--Nexus Args: " + args);
                 info.Arguments = args;
@@ -259,42 +259,42 @@ namespace NexusCGHInputReport
 
                 int startIndex = reportData.Filename.LastIndexOf(".");
 
-                string bSampleFilename =
+                string sampleFilename =
                     reportData.Filename.Substring(0, startIndex) +
                     properties.FinalReportFileSuffix + "_" +
                     sampleIndex + "_" +
                     GetArrayId(sampleIndex) + ".txt";
-                nexusInputFiles.Add(bSampleFilename);
+                nexusInputFiles.Add(sampleFilename);
 
                 IFullDataTable fullDataTable
                     = reportData.GetFullDataTableInformation();
 
-                IBeadStudioTable metrics = reportData.GetTableInformation();
+                IBeadStudioTable tableInfo = reportData.GetTableInformation();
                 string table = "Full Data Table";
 
-                int logRRatioIndex = metrics.SubColIndex(table, "Log R Ratio");
+                int logRRatioIndex = tableInfo.SubColIndex(table, "Log R Ratio");
                 if (logRRatioIndex != -1)
                 {
                     // The sample's column is found by adding the sample index to the index of the
                     // first super column, which assumes samples sit in consecutive super columns
                     // in sample order.
-                    int fmIndex = metrics.SuperColumnIndex(table, metrics.SuperColumnNames(table)[0]);
+                    int firstSampleColumnIndex = tableInfo.SuperColumnIndex(table, tableInfo.SuperColumnNames(table)[0]);
                     logRRatio
-                        = (float[])metrics.SubColumnValue(table, sampleIndex + fmIndex, logRRatioIndex);
+                        = (float[])tableInfo.SubColumnValue(table, sampleIndex + firstSampleColumnIndex, logRRatioIndex);
                 }
 
-                int bAlleleFreqIndex = metrics.SubColIndex(table, "B Allele Freq");
+                int bAlleleFreqIndex = tableInfo.SubColIndex(table, "B Allele Freq");
                 if (bAlleleFreqIndex != -1)
                 {
-                    int fmIndex = metrics.SuperColumnIndex(table, metrics.SuperColumnNames(table)[0]);
+                    int firstSampleColumnIndex = tableInfo.SuperColumnIndex(table, tableInfo.SuperColumnNames(table)[0]);
                     bAlleleFreq
-                        = (float[])metrics.SubColumnValue(
-                        table, sampleIndex + fmIndex, bAlleleFreqIndex);
+                        = (float[])tableInfo.SubColumnValue(
+                        table, sampleIndex + firstSampleColumnIndex, bAlleleFreqIndex);
                 }
 
                 // A missing Log R Ratio or B Allele Freq column is simply left out of the header
                 // and of every row, so the per-sample files can have three, four or five columns.
-                using (TextWriter writer = new StreamWriter(bSampleFilename, false))
+                using (TextWriter writer = new StreamWriter(sampleFilename, false))
                 {
                     //start with the sample header but remove the confidence column since
                     //too many projects don't have this available
@@ -417,9 +417,9 @@ namespace NexusCGHInputReport
         /// <summary>
         /// Generates a Nexus CGH Sample Descriptor File.
         /// </summary>
-        public void GenerateSampleDesciptorFile(IReportInformation reportData)
+        public void GenerateSampleDescriptorFile(IReportInformation reportData)
         {
-            string sampleDescriptorFile = GetNexusDescripterFilePath();
+            string sampleDescriptorFile = GetNexusDescriptorFilePath();
             reportData.UpdateProgressMessage(
                 "Writing output to " + sampleDescriptorFile);
 
@@ -450,15 +450,15 @@ namespace NexusCGHInputReport
                     // The sample's data file is looked up by sample index, so nexusInputFiles must
                     // have been filled in the same sample order by GenerateNexusInputFiles during
                     // this run.
-                    string s = arrayId + '\t'
+                    string line = arrayId + '\t'
                         + ((string)nexusInputFiles[sampleIndex]) + '\t' + arrayId;
 
                     for (int index = 0; index < selectedColumns.Length; index++)
                     {
-                        s = s + '\t' + reportData.GetSampleTableInformation().GetSampleData(
+                        line = line + '\t' + reportData.GetSampleTableInformation().GetSampleData(
                             sampleIndex, selectedColumns[index]);
                     }
-                    writer.WriteLine(s);
+                    writer.WriteLine(line);
                 }
             }
         }
@@ -544,13 +544,13 @@ namespace NexusCGHInputReport
             return manifest;
         }
 
-        private string GetArrayId(int id)
+        private string GetArrayId(int sampleIndex)
         {
             ISampleTable sampleTable = reportData.GetSampleTableInformation();
             string[] superColumns = sampleTable.SuperColumnNames();
             // Reads "Sentrix ID" from the first sample super column; the cast fails if that value
             // is not a string.
-            return (String)sampleTable.GetSampleData(id, superColumns[0], "Sentrix ID");
+            return (String)sampleTable.GetSampleData(sampleIndex, superColumns[0], "Sentrix ID");
         }
 
         private string[] GetValidFactors(String factorString)
@@ -559,20 +559,20 @@ namespace NexusCGHInputReport
 
             // Surrounding spaces, as in the default " Gender,Genotype", are trimmed, and names left
             // empty, as from "A,,B" or a trailing comma, are dropped.
-            string[] temp = factorString.Split(splitter, StringSplitOptions.None);
+            string[] factors = factorString.Split(splitter, StringSplitOptions.None);
 
-            for (int index = 0; index < temp.Length; index++)
+            for (int index = 0; index < factors.Length; index++)
             {
-                temp[index] = temp[index].Trim();
+                factors[index] = factors[index].Trim();
             }
 
-            return Array.FindAll(temp, factor => factor.Length > 0);
+            return Array.FindAll(factors, factor => factor.Length > 0);
         }
 
         /// <summary>
         /// With the defaults, "Run1.csv" gives "Run1_nexus_descriptor.txt".
         /// </summary>
-        private string GetNexusDescripterFilePath()
+        private string GetNexusDescriptorFilePath()
         {
             int startIndex = reportData.Filename.LastIndexOf(".");
             return reportData.Filename.Substring(0, startIndex)
@@ -597,25 +597,25 @@ namespace NexusCGHInputReport
                 return;
             }
 
-            string d;
-            d = Application.StartupPath;
-            if (!d.EndsWith("\\"))
+            string directory;
+            directory = Application.StartupPath;
+            if (!directory.EndsWith("\\"))
             {
-                d += "\\";
+                directory += "\\";
             }
             // Opens and closes the file on every call, appending under the application folder. The
             // Modules folder must already exist, because AppendText does not create directories.
-            StreamWriter w
-                = File.AppendText(d + @"Modules\BSGT\ReportPlugins\EvmeNiaReportLibrary\plugin_log.txt");
+            StreamWriter writer
+                = File.AppendText(directory + @"Modules\BSGT\ReportPlugins\EvmeNiaReportLibrary\plugin_log.txt");
             try
             {
                 string logLine =
                     String.Format("{0:G}: {1}", System.DateTime.Now, msg);
-                w.WriteLine(logLine);
+                writer.WriteLine(logLine);
             }
             finally
             {
-                w.Close();
+                writer.Close();
             }
         }
     }
