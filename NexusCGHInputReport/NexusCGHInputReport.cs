@@ -254,8 +254,8 @@ namespace NexusCGHInputReport
                     "Writing sample file: " + (sampleIndex + 1) + " of " + reportData.NumberOfSamples);
                 // Reports the percentage done before this sample is written, so the last sample
                 // shows (n-1)*100/n and never 100.
-                reportData.UpdateProgressPercent((
-                    sampleIndex * 100 / reportData.NumberOfSamples));
+                reportData.UpdateProgressPercent(
+                    sampleIndex * 100 / reportData.NumberOfSamples);
 
                 int startIndex = reportData.Filename.LastIndexOf(".");
 
@@ -396,7 +396,7 @@ namespace NexusCGHInputReport
                                 + reportData.NumberOfSNPs);
                             // The percentage restarts at zero for each sample, because only the
                             // SNP index goes into the calculation.
-                            reportData.UpdateProgressPercent((snpIndex * 100 / reportData.NumberOfSNPs));
+                            reportData.UpdateProgressPercent(snpIndex * 100 / reportData.NumberOfSNPs);
                         }
 
                         string sampleName = reportData.GetSampleData(sampleIndex).SampleID;
@@ -451,7 +451,7 @@ namespace NexusCGHInputReport
                     // have been filled in the same sample order by GenerateNexusInputFiles during
                     // this run.
                     string line = arrayId + '\t'
-                        + ((string)nexusInputFiles[sampleIndex]) + '\t' + arrayId;
+                        + nexusInputFiles[sampleIndex] + '\t' + arrayId;
 
                     for (int index = 0; index < selectedColumns.Length; index++)
                     {
@@ -468,8 +468,7 @@ namespace NexusCGHInputReport
         /// </summary>
         public void GenerateProbeFile(IReportInformation reportData)
         {
-            string manifest = "";
-            manifest = getManifestName();
+            string manifest = getManifestName();
             log(" --Manifest name: " + manifest);
             // The probe file goes next to the report file. Its name is the manifest name with its
             // last four characters dropped, assumed to be an extension such as ".bpm", followed by
@@ -478,8 +477,8 @@ namespace NexusCGHInputReport
             String baseDirectory = Directory.GetParent(reportData.Filename).FullName;
             log(" --Base directory: " + baseDirectory);
             string probeFilename =
-                System.IO.Path.Combine(baseDirectory,
-                manifest.Substring(0, manifest.Length - 4) + properties.NexusProbeFileSuffix + ".txt").ToString();
+                Path.Combine(baseDirectory,
+                manifest.Substring(0, manifest.Length - 4) + properties.NexusProbeFileSuffix + ".txt");
             log(" --Probe file name: " + probeFilename);
 
             reportData.UpdateProgressMessage("Writing output to " + probeFilename);
@@ -498,7 +497,7 @@ namespace NexusCGHInputReport
                         reportData.UpdateProgressMessage(
                             "Writing SNP number: " + (snpIndex + 1) + " of "
                             + reportData.NumberOfSNPs);
-                        reportData.UpdateProgressPercent((snpIndex * 100 / reportData.NumberOfSNPs));
+                        reportData.UpdateProgressPercent(snpIndex * 100 / reportData.NumberOfSNPs);
                     }
 
                     string line = "";
@@ -597,8 +596,7 @@ namespace NexusCGHInputReport
                 return;
             }
 
-            string directory;
-            directory = Application.StartupPath;
+            string directory = Application.StartupPath;
             if (!directory.EndsWith("\\"))
             {
                 directory += "\\";
