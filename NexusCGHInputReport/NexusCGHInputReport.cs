@@ -266,9 +266,6 @@ namespace NexusCGHInputReport
                     GetArrayId(sampleIndex) + ".txt";
                 nexusInputFiles.Add(sampleFilename);
 
-                IFullDataTable fullDataTable
-                    = reportData.GetFullDataTableInformation();
-
                 IBeadStudioTable tableInfo = reportData.GetTableInformation();
                 string table = "Full Data Table";
 
@@ -422,8 +419,6 @@ namespace NexusCGHInputReport
             string sampleDescriptorFile = GetNexusDescriptorFilePath();
             reportData.UpdateProgressMessage(
                 "Writing output to " + sampleDescriptorFile);
-
-            IFullDataTable fullDataTable = reportData.GetFullDataTableInformation();
 
             using (TextWriter writer = new StreamWriter(sampleDescriptorFile, false))
             {
