@@ -65,9 +65,9 @@ namespace Ralnedex.BeadStudio.Reports
         public String GetGenotypeForStrand(String ABGenotype, Strand strand) {
             if (ABGenotype == AltNoCallPair)
                 return NoCallSymbol.ToString() + NoCallSymbol.ToString();
-              // Expects at least two characters; any character other than 'A' is read as the B
-              // allele.
-              Char topABase, botABase;
+            // Expects at least two characters; any character other than 'A' is read as the B
+            // allele.
+            Char topABase, botABase;
             topABase = (ABGenotype[0] == 'A') ? ABase : BBase;
             botABase = (ABGenotype[1] == 'A') ? ABase : BBase;
             
